@@ -136,6 +136,7 @@ public class GameManager : Singleton<GameManager>{
     {
         m_Background.SetActive(true);
         m_Bowl.gameObject.SetActive(true);
+        SoundManager.Instance.PlayInGameBG();
     }
 
     public void ClearToBack()

@@ -75,7 +75,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
 				Debug.Log (string.Format ("Purchasing product asychronously: '{0}'", product.definition.id));
 				// Buy the product
 				m_StoreController.InitiatePurchase (product);
-				AsuraLib.Instance.isWaitingIAP = true;
+				VelsazoLib.Instance.isWaitingIAP = true;
 			}
 			else
 			{
@@ -117,11 +117,11 @@ public class Purchaser : MonoBehaviour, IStoreListener
 	{
 		// A consumable product has been purchased by this user.
 		Debug.Log (String.Format("ProcessPurchase: PASS. Pro                                  duct: '{0}'", args.purchasedProduct.definition.id));
-		AsuraLib.Instance.OnBuySuccessfull (args.purchasedProduct.definition.id);
+		VelsazoLib.Instance.OnBuySuccessfull (args.purchasedProduct.definition.id);
 		if (String.Equals (args.purchasedProduct.definition.id, kProductIDRemoveAd, StringComparison.Ordinal)) 
 		{
 			Debug.Log (String.Format ("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
-			AsuraLib.Instance.SetAdRemoved ();
+			VelsazoLib.Instance.SetAdRemoved ();
 		} 
 		// Return a flag indicating whether this product has completely been received, or if the application needs 
 		// to be reminded of this purchase at next app launch. Use PurchaseProcessingResult.Pending when still 
@@ -139,7 +139,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
 			&& product != null
 			&& String.Equals (product.definition.id, kProductIDRemoveAd, StringComparison.Ordinal)) 
 		{
-			AsuraLib.Instance.SetAdRemoved ();
+			VelsazoLib.Instance.SetAdRemoved ();
 		}
 	}
 

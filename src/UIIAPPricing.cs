@@ -22,7 +22,7 @@ public class UIIAPPricing : MonoBehaviour
 	{
 		if (m_TextPricing != null)
 		{
-			m_TextPricing.text = Singleton<AsuraLib>.Instance.GetIAPPricingByProductID(m_ProductID);
+			m_TextPricing.text = Singleton<VelsazoLib>.Instance.GetIAPPricingByProductID(m_ProductID);
 		}
 	}
 }

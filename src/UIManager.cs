@@ -304,7 +304,7 @@ public class UIManager : Singleton<UIManager>
             m_BakeOffTimer.StopAndHide();
 
             GameManager.Instance.ClearToBack();
-            RenmeLor.Instance.ShowInterstitial(true);
+            VelsazoLib.Instance.ShowInterstitial(true);
             FadeOut();
         });
     }

@@ -89,6 +89,7 @@ public class UISpinner : MonoBehaviour
 
         // For example, a cap of 5 with 2 ad spins used shows "Today left: 3".
         m_TodayAdLeftText.text = "Today left: " + (Singleton<VelsazoLib>.Instance.adsConfig.maxDailySpin - PlayerProfile.Instance.GetDailyAdSpinned());
+        m_TimerText.text = PlayerProfile.Instance.GetTimeToNextFreeSpin();
     }
 
     /// <summary>

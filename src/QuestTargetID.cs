@@ -1,0 +1,8 @@
+public enum QuestTargetID
+{
+	BAKING_POINT,
+	COOKIE_JAR,
+	WEEKLY_LOGIN,
+	DAILY_SPIN,
+	USE_HINT
+}

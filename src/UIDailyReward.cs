@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The daily gift popup; its buttons call UIManager.
+/// </summary>
+public class UIDailyReward : MonoBehaviour
+{
+}

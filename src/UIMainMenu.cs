@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The main menu panel; its buttons call UIManager.
+/// </summary>
+public class UIMainMenu : MonoBehaviour
+{
+}
