@@ -120,6 +120,10 @@ namespace UnityEngine
 			{
 				return mapped;
 			}
+			if (value is Events.UnityEvent)
+			{
+				return ((Events.UnityEvent)value).CopyTo((Events.UnityEvent)Activator.CreateInstance(value.GetType()), v => Remap(v, map));
+			}
 			if (value is Array)
 			{
 				var array = (Array)((Array)value).Clone();

@@ -7,15 +7,43 @@ namespace UnityEngine.Events
 {
 	public delegate void UnityAction();
 
+	/// <summary>
+	/// Persistent calls are the ones a scene wires (a method of an object, with its arguments); an
+	/// Instantiate copy keeps them, pointed at the copies. Listeners added at run time are not copied.
+	/// </summary>
 	public class UnityEvent
 	{
+		readonly List<KeyValuePair<Object, KeyValuePair<string, object[]>>> m_PersistentCalls = new List<KeyValuePair<Object, KeyValuePair<string, object[]>>>();
 		readonly List<UnityAction> m_Listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { m_Listeners.Add(call); }
 		public void RemoveAllListeners() { m_Listeners.Clear(); }
 
+		public void AddPersistentListener(Object target, string method, params object[] args)
+		{
+			m_PersistentCalls.Add(new KeyValuePair<Object, KeyValuePair<string, object[]>>(target, new KeyValuePair<string, object[]>(method, args)));
+		}
+
+		public bool Calls(System.Type type, string method)
+		{
+			return m_PersistentCalls.Exists(c => type.IsInstanceOfType(c.Key) && c.Value.Key == method);
+		}
+
+		internal T CopyTo<T>(T copy, System.Func<object, object> remap) where T : UnityEvent
+		{
+			foreach (var c in m_PersistentCalls)
+			{
+				copy.AddPersistentListener((Object)remap(c.Key), c.Value.Key, c.Value.Value);
+			}
+			return copy;
+		}
+
 		public void Invoke()
 		{
+			foreach (var c in m_PersistentCalls.ToArray())
+			{
+				c.Key.GetType().GetMethod(c.Value.Key, System.Array.ConvertAll(c.Value.Value, a => a.GetType())).Invoke(c.Key, c.Value.Value);
+			}
 			foreach (UnityAction call in m_Listeners.ToArray())
 			{
 				call();
@@ -49,7 +77,10 @@ namespace UnityEngine.UI
 		}
 
 		public bool interactable = true;
-		public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
+		[SerializeField]
+		ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+		public ButtonClickedEvent onClick { get { return m_OnClick; } }
 	}
 
 	public class CanvasScaler : Behaviour
