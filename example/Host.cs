@@ -60,7 +60,12 @@ public static class Host
 				default: output.WriteLine("unknown command: " + words[0]); break;
 			}
 		}
-		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+		catch (TargetInvocationException e)
+		{
+			// As in Unity, what a tapped button throws is logged and the game goes on.
+			Debug.LogException(e.InnerException);
+		}
+		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is NullReferenceException)
 		{
 			output.WriteLine("can't do that: " + line);
 		}
@@ -135,7 +140,7 @@ public static class Host
 		var buttons = new List<Button>();
 		foreach (GameObject go in Walk(true))
 		{
-			if (go.name == name && go.GetComponent<Button>() != null)
+			if ((go.name == name || go.name == name + "(Clone)") && go.GetComponent<Button>() != null)
 			{
 				buttons.Add(go.GetComponent<Button>());
 			}
@@ -207,15 +212,16 @@ public static class Host
 			Button button = go.GetComponent<Button>();
 			Image image = go.GetComponent<Image>();
 			SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
+			Transform label = go.transform.Find("Text");
 			if (button != null)
 			{
-				output.WriteLine("button " + go.name + (button.interactable ? string.Empty : " (can't be tapped)"));
+				output.WriteLine("button " + go.name + (label != null ? ": " + label.GetComponent<Text>().text : string.Empty) + (button.interactable ? string.Empty : " (can't be tapped)"));
 			}
 			else if (image != null && image.sprite != null)
 			{
 				output.WriteLine("image " + go.name + ": " + image.sprite.name);
 			}
-			if (text != null && text.text != string.Empty)
+			if (text != null && text.text != string.Empty && !(go.name == "Text" && go.transform.parent.GetComponent<Button>() != null))
 			{
 				output.WriteLine("text " + go.name + ": " + text.text);
 			}

@@ -87,7 +87,7 @@ public class GameManager : Singleton<GameManager>{
     {
         // A null or empty saved string means no progress yet, so a fresh record at pack 0, level 0
         // is used.
-        string values = Singleton<PlayerProfile>.instance.GetCurrentLevelInfo();
+        string values = Singleton<PlayerProfile>.Instance.GetCurrentLevelInfo();
 
         if(!string.IsNullOrEmpty(values))
         {
@@ -301,7 +301,7 @@ public class GameManager : Singleton<GameManager>{
                 //show ui
                 if (IsCurrentLevel())
                 {
-                    Singleton<UIManager>.instance.ShowNotification("You've found a hidden word.");
+                    Singleton<UIManager>.Instance.ShowNotification("You've found a hidden word.");
                     Singleton<PlayerProfile>.Instance.AddHiddenWord(1);
                     m_CurrentLevelInfo.collectedHidden.Add(s);
                     SaveCurrentLevel();
@@ -310,7 +310,7 @@ public class GameManager : Singleton<GameManager>{
             case WordStatus.HIDDEN_OLD:
                 if (IsCurrentLevel())
                 {
-                    Singleton<UIManager>.instance.ShowNotification("You already found this hidden word.");
+                    Singleton<UIManager>.Instance.ShowNotification("You already found this hidden word.");
                 }
                 break;
             case WordStatus.RIGHT_NEW:
@@ -332,7 +332,7 @@ public class GameManager : Singleton<GameManager>{
                 }
                 break;
             case WordStatus.RIGHT_OLD:
-                Singleton<UIManager>.instance.ShowNotification("You already found this word.");
+                Singleton<UIManager>.Instance.ShowNotification("You already found this word.");
                 break;
 
             case WordStatus.WRONG:
@@ -509,7 +509,7 @@ public class GameManager : Singleton<GameManager>{
     void SaveCurrentLevel()
     {
         // The whole record is written as JSON each time, not only the change.
-        Singleton<PlayerProfile>.instance.SetCurrentLevelInfo(LitJson.JsonMapper.ToJson(m_CurrentLevelInfo));
+        Singleton<PlayerProfile>.Instance.SetCurrentLevelInfo(LitJson.JsonMapper.ToJson(m_CurrentLevelInfo));
     }
 
     public bool IsPlaying()

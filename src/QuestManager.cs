@@ -229,5 +229,6 @@ public class QuestManager
     public void OnDailyLogin()
     {
         m_QuestList.OnCollect(QuestTargetID.WEEKLY_LOGIN, 1);
+        Save ();
     }
 }

@@ -277,7 +277,7 @@ public class UIManager : Singleton<UIManager>
 
             m_Ingame.gameObject.SetActive(false);
             m_LevelSelect.gameObject.SetActive(true);
-            m_LevelSelect.SetPackage(GameManager.instance.m_Pack);
+            m_LevelSelect.SetPackage(GameManager.Instance.m_Pack);
 
             m_BakeOffTimer.StopAndHide();
 
