@@ -166,6 +166,7 @@ public class QuestManager
 	{	
 		m_QuestList.m_Quests[id].prizeCollected = true;
 		LevelUpQuest (m_QuestList.m_Quests [id]);
+		Save ();
 		EventManager.TriggerEvent ("QuestChanged");
 	}
 
