@@ -47,21 +47,17 @@ namespace UnityEngine
 		internal bool m_Dead;
 	}
 
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float m_Seconds;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction
+	public sealed class WaitForEndOfFrame
 	{
 	}
 
-	public sealed class WaitForFixedUpdate : YieldInstruction
+	public sealed class WaitForFixedUpdate
 	{
 	}
 
@@ -77,11 +73,6 @@ namespace UnityEngine
 		/// Run once a frame after the scripts' Update, as a library's own updater would be.
 		/// </summary>
 		public static event Action FrameUpdate;
-
-		/// <summary>
-		/// Exceptions thrown by game code; each is logged and the frame goes on, as in Unity.
-		/// </summary>
-		public static int ExceptionCount { get; private set; }
 
 		public static IEnumerable<GameObject> Objects { get { return s_Objects.ToArray(); } }
 
@@ -302,6 +293,9 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>
+		/// What game code throws is logged and the frame goes on, as in Unity.
+		/// </summary>
 		static void Guard(Action action)
 		{
 			if (action == null)
@@ -314,7 +308,6 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				ExceptionCount++;
 				Debug.LogException(e is TargetInvocationException ? e.InnerException : e);
 			}
 		}

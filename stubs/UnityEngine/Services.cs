@@ -126,7 +126,6 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value) { s_Store.ints[key] = value; }
 		public static void SetString(string key, string value) { s_Store.strings[key] = value; }
-		public static bool HasKey(string key) { return s_Store.ints.ContainsKey(key) || s_Store.strings.ContainsKey(key); }
 	}
 
 	public class TextAsset : Object
@@ -151,11 +150,6 @@ namespace UnityEngine
 				}
 			}
 			return null;
-		}
-
-		public static T Load<T>(string path) where T : Object
-		{
-			return (T)Load(path, typeof(T));
 		}
 	}
 

@@ -17,16 +17,10 @@ namespace UnityEngine.Events
 		readonly List<UnityAction> m_Listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { m_Listeners.Add(call); }
-		public void RemoveAllListeners() { m_Listeners.Clear(); }
 
 		public void AddPersistentListener(Object target, string method, params object[] args)
 		{
 			m_PersistentCalls.Add(new KeyValuePair<Object, KeyValuePair<string, object[]>>(target, new KeyValuePair<string, object[]>(method, args)));
-		}
-
-		public bool Calls(System.Type type, string method)
-		{
-			return m_PersistentCalls.Exists(c => type.IsInstanceOfType(c.Key) && c.Value.Key == method);
 		}
 
 		internal T CopyTo<T>(T copy, System.Func<object, object> remap) where T : UnityEvent
