@@ -92,7 +92,6 @@ namespace UnityEngine
 	public class SpriteRenderer : Component
 	{
 		public Sprite sprite;
-		public Color color = Color.white;
 	}
 
 	public class LineRenderer : Component
