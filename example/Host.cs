@@ -56,7 +56,7 @@ public static class Host
 					Engine.RunFrame();
 					break;
 				case "wait": Engine.Run(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
-				case "screen": Screen(output); break;
+				case "screen": PrintScreen(output); break;
 				default: output.WriteLine("unknown command: " + words[0]); break;
 			}
 		}
@@ -204,7 +204,7 @@ public static class Host
 	/// <summary>
 	/// What is shown: each active text, button and sprite.
 	/// </summary>
-	static void Screen(TextWriter output)
+	static void PrintScreen(TextWriter output)
 	{
 		foreach (GameObject go in Walk(true))
 		{

@@ -96,7 +96,7 @@ public static class LeanTween
 	{
 		return Add(go, time, null, v =>
 		{
-			float at = Mathf.Clamp(v, 0, 1) * (path.Length - 1);
+			float at = Mathf.Clamp01(v) * (path.Length - 1);
 			int i = Math.Min((int)at, path.Length - 2);
 			go.transform.position = Vector3.LerpUnclamped(path[i], path[i + 1], at - i);
 		});
