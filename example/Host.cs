@@ -48,8 +48,8 @@ public static class Host
 		{
 			switch (words[0])
 			{
-				case "call": Call(words, output); break;
-				case "tap": TapButton(words[1], words.Length > 2 ? int.Parse(words[2]) : 0, output); break;
+				case "call": Call(words[1], output); break;
+				case "tap": TapButton(words[1], words.Length > 2 ? int.Parse(words[2]) : 0, b => b.name == words[1] || b.name == words[1] + "(Clone)", output); break;
 				case "swipe": Swipe(words[1], output); break;
 				case "key":
 					Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
@@ -65,7 +65,7 @@ public static class Host
 			// As in Unity, what a tapped button throws is logged and the game goes on.
 			Debug.LogException(e.InnerException);
 		}
-		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is NullReferenceException)
+		catch (Exception)
 		{
 			output.WriteLine("can't do that: " + line);
 		}
@@ -101,53 +101,38 @@ public static class Host
 	}
 
 	/// <summary>
-	/// call Type.Method [args]: what a scene button wired to that method does; the active component
-	/// of that type is preferred. A return value is printed.
+	/// call Type.Method: taps the shown button that the scene wired to that method of a component of
+	/// that type.
 	/// </summary>
-	static void Call(string[] words, TextWriter output)
+	static void Call(string method, TextWriter output)
 	{
-		string[] name = words[1].Split('.');
-		Type type = typeof(GameManager).Assembly.GetType(name[0], true);
-		Component target = null;
-		foreach (GameObject go in Walk(false))
+		TapButton(method, 0, button =>
 		{
-			Component c = go.GetComponent(type);
-			if (c != null && (target == null || (!target.gameObject.activeInHierarchy && go.activeInHierarchy)))
+			for (int i = 0; i < button.onClick.GetPersistentEventCount(); i++)
 			{
-				target = c;
+				if (button.onClick.GetPersistentTarget(i).GetType().Name + "." + button.onClick.GetPersistentMethodName(i) == method)
+				{
+					return true;
+				}
 			}
-		}
-		if (target == null)
-		{
-			throw new ArgumentException(words[1]);
-		}
-		MethodInfo method = Array.Find(type.GetMethods(), mi => mi.Name == name[1] && mi.GetParameters().Length == words.Length - 2);
-		ParameterInfo[] parameters = method.GetParameters();
-		var args = new object[parameters.Length];
-		for (int i = 0; i < args.Length; i++)
-		{
-			args[i] = Convert.ChangeType(words[i + 2], parameters[i].ParameterType, CultureInfo.InvariantCulture);
-		}
-		object result = method.Invoke(target, args);
-		if (method.ReturnType != typeof(void))
-		{
-			output.WriteLine(result);
-		}
+			return false;
+		}, output);
 	}
 
-	static void TapButton(string name, int index, TextWriter output)
+	static void TapButton(string name, int index, Predicate<Button> match, TextWriter output)
 	{
 		var buttons = new List<Button>();
 		foreach (GameObject go in Walk(true))
 		{
-			if ((go.name == name || go.name == name + "(Clone)") && go.GetComponent<Button>() != null)
+			Button button = go.GetComponent<Button>();
+			if (button != null && match(button))
 			{
-				buttons.Add(go.GetComponent<Button>());
+				buttons.Add(button);
 			}
 		}
 		if (index >= buttons.Count)
 		{
-			output.WriteLine("no button " + name + " " + index);
+			output.WriteLine("no button " + name + (index > 0 ? " " + index : string.Empty));
 		}
 		else if (!buttons[index].interactable)
 		{
@@ -161,17 +146,19 @@ public static class Host
 
 	/// <summary>
 	/// Drags across the bowl's tiles in the order of the letters and lets go. A letter that names the
-	/// tile before the last goes back onto it.
+	/// tile before the last goes back onto it. The notices that the word brought up are printed.
 	/// </summary>
 	static void Swipe(string letters, TextWriter output)
 	{
 		var tiles = new List<Letter>();
+		var notices = new List<UINotificaiton>();
 		foreach (GameObject go in Walk(true))
 		{
 			if (go.GetComponent<Letter>() != null)
 			{
 				tiles.Add(go.GetComponent<Letter>());
 			}
+			notices.Add(go.GetComponent<UINotificaiton>());
 		}
 		var path = new List<Letter>();
 		Vector3 point = Vector3.zero;
@@ -199,6 +186,14 @@ public static class Host
 		}
 		Input.SetPointer(point, false);
 		Engine.RunFrame();
+		foreach (GameObject go in Walk(true))
+		{
+			UINotificaiton notice = go.GetComponent<UINotificaiton>();
+			if (notice != null && !notices.Contains(notice))
+			{
+				output.WriteLine("notice: " + notice.m_TextContent.text);
+			}
+		}
 	}
 
 	/// <summary>

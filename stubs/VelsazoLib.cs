@@ -1,6 +1,6 @@
 // Stand-in for the publisher's library (VelsazoLib), written from its callers: ad settings, purchases
 // handed to Purchaser, ad removal, interstitials shown by an ad stand-in behind the loading cover,
-// store rating and sharing.
+// store rating and sharing, and a banner that comes up when it starts.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -19,6 +19,17 @@ public class VelsazoLib : Singleton<VelsazoLib>
 	public bool isWaitingIAP;
 
 	Action<string> m_OnBuySuccess;
+
+	/// <summary>
+	/// The banner comes up unless ads are removed; the game is told its height in pixels.
+	/// </summary>
+	void Start()
+	{
+		if (PlayerPrefs.GetInt("AdRemoved", 0) == 0)
+		{
+			Singleton<UIManager>.Instance.SetBannerSize(150);
+		}
+	}
 
 	/// <summary>
 	/// The callback runs only if the store approves the purchase.

@@ -61,8 +61,7 @@ public class JobTests
 		Assert.Equal(55, Game.Profile.GetCoin());
 		Assert.Equal(3, Game.Count(Game.Screen(), "sprite Frame: frame_open"));
 
-		Game.Do("swipe tea");
-		Assert.Contains("You already found this word.", Notices());
+		Assert.Contains("notice: You already found this word.", Game.Do("swipe tea"));
 		Assert.Equal(55, Game.Profile.GetCoin());
 
 		Game.Do("swipe mta");
@@ -71,11 +70,6 @@ public class JobTests
 		Assert.Equal(1, Game.Profile.GetHiddenWord());
 		Assert.Equal(new[] { "tea" }, Game.Saved.openedWord);
 		Assert.Equal(new[] { "team" }, Game.Saved.collectedHidden);
-	}
-
-	static string[] Notices()
-	{
-		return Engine.Objects.Select(go => go.GetComponent<UINotificaiton>()).Where(n => n != null).Select(n => n.m_TextContent.text).ToArray();
 	}
 
 	[Fact]
@@ -179,6 +173,7 @@ public class JobTests
 		Assert.Contains("text Price: 19.99$", screen);
 
 		Game.Do("call UIStore.OnBuyPack5", "call UIStore.OnBuyRemoveAds", "call UIStore.OnRestore");
+		Assert.Contains("no button", Game.Do("call VelsazoLib.OnBuySuccessfull " + Purchaser.kProductIDGoldPack5));
 		Assert.Equal(50, Game.Profile.GetCoin());
 		Assert.Equal(0, PlayerPrefs.GetInt("AdRemoved"));
 	}
@@ -187,7 +182,7 @@ public class JobTests
 	public void StarterPackIsOfferedForThreeDaysWhenCoinsRunShort()
 	{
 		Game.Start(() => PlayerPrefs.SetInt("coin", 10));
-		Game.Do("call UIManager.ShowBakeOff", "call UIBakeOff.OnPlay");
+		Game.Do("call UIManager.ShowDailyChallenge", "call UIChallenge.OnBakeOff", "call UIBakeOff.OnPlay");
 		Assert.Contains("text TimerText: LIMITED TIME: 2days 23hours 59mins", Game.Screen());
 
 		Game.Do("call UIStarterPack.OnBuy");
@@ -239,15 +234,15 @@ public class JobTests
 			Game.AtLevel(0, 2);
 			PlayerPrefs.SetInt("HiddenWord", 3);
 		});
-		Game.Do("call UIManager.ShowHiddenWord");
-		Assert.Contains("text TextCount: 3", Game.Screen());
-
-		Game.Do("key Escape", "tap ButtonPacks", "tap ButtonPremium");
+		Game.Do("tap ButtonPacks", "tap ButtonPremium");
 		Assert.Contains("text TextTitle: Honey", Game.Screen());
 		Game.Do("call UIUnlock.OnUnlock");
 		Assert.True(Game.Profile.IsPremiumPackUnlocked(2));
 
-		Game.Do("call UIPackageSelect.OnBack", "call UIManager.OnPlay", "key F", "wait 1", "tap ButtonPacks");
+		Game.Do("call UIPackageSelect.OnBack", "call UIManager.OnPlay", "call UIManager.ShowHiddenWord");
+		Assert.Contains("text TextCount: 3", Game.Screen());
+
+		Game.Do("key Escape", "key F", "wait 1", "tap ButtonPacks");
 		Assert.Contains("image Cup: cup", Game.Screen());
 	}
 
@@ -271,8 +266,6 @@ public class JobTests
 		Game.Find<VelsazoLib>().SetAdRemoved();
 		Game.Find<VelsazoLib>().ShowInterstitial(false);
 		Assert.False(cover.activeSelf);
-
-		Game.Do("call UIManager.SetBannerSize 150");
 		Assert.Equal(180f, Game.Find<UIManager>().m_AnchorBottom.anchoredPosition.y, 3);
 	}
 

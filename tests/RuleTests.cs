@@ -63,7 +63,7 @@ public class RuleTests
 	public void CrossWordsShareTheirCellsAndCompleteByCells()
 	{
 		Game.Start(() => PlayerPrefs.SetInt("BakeOffLevel", 4));
-		Game.Do("call UIManager.ShowBakeOff", "call UIBakeOff.OnPlay");
+		Game.Do("call UIManager.ShowDailyChallenge", "call UIChallenge.OnBakeOff", "call UIBakeOff.OnPlay");
 		string screen = Game.Screen();
 		Assert.Equal(7, Game.Count(screen, "sprite Frame: frame_closed"));
 		Game.Do("swipe pot", "swipe pen");
@@ -182,7 +182,7 @@ public class RuleTests
 			UnityEngine.Random.InitState(seed);
 			int coins = Game.Profile.GetCoin();
 			int hints = Game.Profile.GetHint();
-			Game.Do("call UIManager.ShowDailySpinPopup", "call UISpinner.OnWatchAdsForSpin", "call UISpinner.OnStop", "wait 6");
+			Game.Do("call UIManager.ShowDailySpinPopup", seed == 0 ? "call UISpinner.OnSpin" : "call UISpinner.OnWatchAdsForSpin", "call UISpinner.OnStop", "wait 6");
 			UISpinner spinner = Game.Find<UISpinner>();
 			int slot = Mathf.FloorToInt(spinner.m_SpinnerImage.rectTransform.localRotation.eulerAngles.z / 45);
 			Assert.Equal("You've earned " + prizes[slot], spinner.m_PrizeText.text);
@@ -266,7 +266,7 @@ public class RuleTests
 		Host.Start();
 		Assert.Equal(1f, Game.Profile.bakeOffManager.GetProgress());
 		Assert.Equal(1, Game.Profile.bakeOffManager.GetPrizeCollected());
-		Game.Do("call UIManager.ShowBakeOff", "wait 1");
+		Game.Do("call UIManager.ShowDailyChallenge", "call UIChallenge.OnBakeOff", "wait 1");
 		Assert.Contains("text TextCompleted: Completed!", Game.Screen());
 		Assert.Equal(4, Game.Profile.bakeOffManager.GetPrizeCollected());
 		Assert.Equal(50 + 25 + 60 + 100, Game.Profile.GetCoin());
@@ -299,12 +299,13 @@ public class RuleTests
 		Game.Start();
 		Purchaser purchaser = Game.Find<Purchaser>();
 		var coins = new[] { 240, 720, 1340, 2940, 6240 };
+		var products = new[] { Purchaser.kProductIDGoldPack1, Purchaser.kProductIDGoldPack2, Purchaser.kProductIDGoldPack3, Purchaser.kProductIDGoldPack4, Purchaser.kProductIDGoldPack5 };
 		for (int i = 0; i < coins.Length; i++)
 		{
 			int before = Game.Profile.GetCoin();
 			Game.Do("call UICoinBar.OnAddCoin", "call UIStore.OnBuyPack" + (i + 1));
 			Assert.Equal(before, Game.Profile.GetCoin());
-			purchaser.ProcessPurchase(new PurchaseEventArgs(new Product("com.rentavo.word.connect.cookie.puzzle.goldpack" + (i + 1))));
+			purchaser.ProcessPurchase(new PurchaseEventArgs(new Product(products[i])));
 			Assert.Equal(before + coins[i], Game.Profile.GetCoin());
 		}
 
@@ -313,7 +314,8 @@ public class RuleTests
 		Assert.Equal(1, PlayerPrefs.GetInt("AdRemoved"));
 
 		Game.Profile.UnlockStarterPack();
-		Game.Do("call UIManager.ShowStarterPack", "call UIStarterPack.OnBuy");
+		Game.Find<UIManager>().ShowStarterPack();
+		Game.Do("call UIStarterPack.OnBuy");
 		purchaser.ProcessPurchase(new PurchaseEventArgs(new Product(Purchaser.kProductIDStarterPack)));
 		Assert.Equal(12, Game.Profile.GetHint());
 		Assert.False(Game.Profile.IsStarterPackAvailable());

@@ -23,6 +23,12 @@ namespace UnityEngine.Events
 			m_PersistentCalls.Add(new KeyValuePair<Object, KeyValuePair<string, object[]>>(target, new KeyValuePair<string, object[]>(method, args)));
 		}
 
+		public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
+
+		public Object GetPersistentTarget(int index) { return m_PersistentCalls[index].Key; }
+
+		public string GetPersistentMethodName(int index) { return m_PersistentCalls[index].Value.Key; }
+
 		internal T CopyTo<T>(T copy, System.Func<object, object> remap) where T : UnityEvent
 		{
 			foreach (var c in m_PersistentCalls)
