@@ -86,14 +86,13 @@ public class SoundManager : MonoBehaviour
 
     public void PlayInGameBG()
     {
-        if(IsMusicOn)
-        {
-            // The int Random.Range never returns the max, so any index is valid; an empty clip
-            // array throws here.
-            int index = Random.Range(0, m_PlaySceneBGClips.Length);  
-            this.m_PlaySceneBG.clip = m_PlaySceneBGClips[index];
-            this.m_PlaySceneBG.Play();
-        }
+        // With music off the clip plays muted, so turning music on later is heard.
+        OnMusicChange();
+        // The int Random.Range never returns the max, so any index is valid; an empty clip
+        // array throws here.
+        int index = Random.Range(0, m_PlaySceneBGClips.Length);  
+        this.m_PlaySceneBG.clip = m_PlaySceneBGClips[index];
+        this.m_PlaySceneBG.Play();
     }
 
     public void OnMusicChange()

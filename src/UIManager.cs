@@ -76,11 +76,15 @@ public class UIManager : Singleton<UIManager>
     // Update is called once per frame
     void Update()
     {
-        // Each Space press starts another endless coroutine that calls OnNextLevel every 0.2
-        // seconds. Nothing here stops them.
+        // Space turns running levels on and off: while on, a coroutine calls OnNextLevel every 0.2
+        // seconds.
         if (Input.GetKeyDown(KeyCode.Space))
         {
-            StartCoroutine(coLoopLevel());
+            bAutoNext = !bAutoNext;
+            if (bAutoNext)
+            {
+                StartCoroutine(coLoopLevel());
+            }
         }
     }
 
@@ -328,7 +332,7 @@ public class UIManager : Singleton<UIManager>
 
     IEnumerator coLoopLevel()
     {
-        while (true)
+        while (bAutoNext)
         {
             OnNextLevel();
             yield return new WaitForSeconds(0.2f);

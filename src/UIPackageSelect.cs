@@ -3,8 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Scrolling list of chapter headers and pack rows. It is built once in Start, and each frame every
-/// row outside the visible band is deactivated.
+/// Scrolling list of chapter headers and pack rows. It is built once in Awake, so it is there to
+/// refresh as soon as it is first shown, and each frame every row outside the visible band is
+/// deactivated.
 /// </summary>
 public class UIPackageSelect : MonoBehaviour
 {
@@ -17,7 +18,7 @@ public class UIPackageSelect : MonoBehaviour
     public RectTransform m_FirstTransform;
     float viewHeight;
 
-    void Start() {
+    void Awake() {
         CreateFirstTime();
         // Visible height in a 1080-wide layout. Screens taller than 1.8:1 scale it up; a 1080x2400
         // screen gives 2400. Anything else uses 1920.
@@ -68,7 +69,7 @@ public class UIPackageSelect : MonoBehaviour
             rect = t;
             g.transform.Find("TextName").GetComponent<Text>().text = "Chapter " + (i+1);
 
-            totalHeight += t.sizeDelta.y + 200;
+            totalHeight += t.sizeDelta.y + 100;
             m_RectList.Add(t);
 
             var pt = Singleton<GameConfig>.Instance.GetGroupInfo(i);

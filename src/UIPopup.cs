@@ -36,6 +36,10 @@ public class UIPopup : MonoBehaviour {
     }
 
     public void Hide() {
+      // A popup already hiding is not hidden again.
+      if (m_Animator.GetCurrentAnimatorStateInfo(0).IsName("PanelDisappear")) {
+          return;
+      }
       m_Animator.SetTrigger("Hide");
       StartCoroutine(WaitAnimationEnded());
       m_PopupCount--;

@@ -26,7 +26,7 @@ public class UIQuestInfo : MonoBehaviour
     public void Setup(int id) {
         m_QuestID = id;
         m_ButtonCollect.gameObject.SetActive(false);
-        m_ProgRect.transform.gameObject.SetActive(true);
+        m_ProgRect.transform.parent.gameObject.SetActive(true);
         m_Complete.gameObject.SetActive(false);
         m_PrizeText.transform.parent.gameObject.SetActive(true);
         transform.Find("BorderImage").gameObject.SetActive(true);

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Assets.SimpleAndroidNotifications;
@@ -202,7 +203,9 @@ public class JobTests
 		int coins = Game.Profile.GetCoin();
 		Game.Do("tap ButtonCollect");
 		Assert.Equal(coins + 5, Game.Profile.GetCoin());
-		Assert.Contains("text TextDescription: Use daily spin 5 times.", Game.Screen());
+		string screen = Game.Screen();
+		Assert.Contains("text TextDescription: Use daily spin 5 times.", screen);
+		Assert.Equal(5, Game.Count(screen, "image Bar: quest_bar"));
 	}
 
 	[Fact]
@@ -244,6 +247,15 @@ public class JobTests
 
 		Game.Do("key Escape", "key F", "wait 1", "tap ButtonPacks");
 		Assert.Contains("image Cup: cup", Game.Screen());
+
+		// Shown first from the result screen, the pack list is built before it is refreshed.
+		TextWriter error = Console.Error;
+		var log = new StringWriter();
+		Console.SetError(log);
+		Game.Start(() => Game.AtLevel(0, 2));
+		Game.Do("call UIManager.OnPlay", "key F", "wait 1", "tap ButtonPacks");
+		Console.SetError(error);
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	[Fact]
@@ -282,6 +294,15 @@ public class JobTests
 
 		Game.Do("call UICoinBar.OnAddCoin", "key Escape");
 		Assert.DoesNotContain("text Price", Game.Screen());
+
+		// A second Space stops the levels running on.
+		Game.Start(() => Game.AtLevel(0, 1));
+		Game.Do("call UIManager.OnPlay");
+		Input.PressKey(KeyCode.Space);
+		Engine.Run(0.3f);
+		Input.PressKey(KeyCode.Space);
+		Engine.Run(1f);
+		Assert.Contains("text LevelText: Spice-1", Game.Screen());
 	}
 
 	[Fact]
