@@ -71,11 +71,8 @@ public class LTDescr
 /// </summary>
 public class LTSpline
 {
-	public Vector3[] pts;
-
 	public LTSpline(params Vector3[] pts)
 	{
-		this.pts = pts;
 	}
 }
 
