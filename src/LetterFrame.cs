@@ -55,13 +55,13 @@ public class LetterFrame : MonoBehaviour
     {
         opened = true;
         // The scale is captured before tweening so the final tween returns to it.
-        Vector3 originalScal = transform.localScale;
+        Vector3 originalScale = transform.localScale;
         if (hasReward)
         {
             Singleton<UIManager>.Instance.ShowFlyingCoin(m_CoinImage.transform.position, 1.3f, 1, 5, false);
             m_CoinImage.gameObject.SetActive(false);
         }
-        LeanTween.scale(gameObject, originalScal * 1.05f, 0.15f).setEase(LeanTweenType.easeOutQuad).setOnComplete(() =>
+        LeanTween.scale(gameObject, originalScale * 1.05f, 0.15f).setEase(LeanTweenType.easeOutQuad).setOnComplete(() =>
         {
             LeanTween.scale(gameObject, Vector3.zero, 0.25f).setEase(LeanTweenType.easeInQuad).setOnComplete(() =>
             {
@@ -83,7 +83,7 @@ public class LetterFrame : MonoBehaviour
                     }));
                 }
                
-                LeanTween.scale(gameObject, originalScal, 0.25f).setEase(LeanTweenType.easeOutQuad).setOnComplete(() =>
+                LeanTween.scale(gameObject, originalScale, 0.25f).setEase(LeanTweenType.easeOutQuad).setOnComplete(() =>
                 {
                 completed = true;
                 });

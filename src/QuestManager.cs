@@ -40,7 +40,7 @@ public class Quest
 		return (collected >= require);
 	}
 
-	public string GetDesciption()
+	public string GetDescription()
 	{
 		switch (questID) 
 		{
@@ -76,16 +76,16 @@ public class QuestManager
 {
 	private QuestList m_QuestList;
 
-	private int[] m_RequrieBakingPoint = new int[] { 100, 200, 500, 1000, 2000, 5000, 10000, 20000, 50000, 100000, 150000, 200000 };
+	private int[] m_RequireBakingPoint = new int[] { 100, 200, 500, 1000, 2000, 5000, 10000, 20000, 50000, 100000, 150000, 200000 };
 	private int[] m_RewardBakingPoint = new int[] { 5, 10, 10, 20, 20, 30, 30, 40, 40, 50, 50, 100 };
 
-	private int[] m_RequrieCookieJar = new int[] { 1, 2, 5, 10, 20, 30, 40, 50, 60, 70, 80, 90, 100 };
+	private int[] m_RequireCookieJar = new int[] { 1, 2, 5, 10, 20, 30, 40, 50, 60, 70, 80, 90, 100 };
 	private int[] m_RewardCookieJar = new int[] { 5, 5, 10, 10, 10, 15, 15, 20, 20, 20, 30, 30, 50 };
 
-	private int[] m_RequrieUseHint = new int[] { 5, 10, 20, 50, 100, 150, 250, 350, 450, 500, 550 };
+	private int[] m_RequireUseHint = new int[] { 5, 10, 20, 50, 100, 150, 250, 350, 450, 500, 550 };
 	private int[] m_RewardUseHint = new int[] { 5, 5, 10, 10, 10, 20, 20, 20, 30, 30, 50 };
 
-	private int[] m_RequrieDailySpin = new int[] { 2, 5, 10, 20, 40, 60, 80, 100, 150, 200, 300 };
+	private int[] m_RequireDailySpin = new int[] { 2, 5, 10, 20, 40, 60, 80, 100, 150, 200, 300 };
 	private int[] m_RewardDailySpin = new int[] { 5, 5, 10, 10, 20, 20, 25, 30, 30, 50, 100 };
 
 	public QuestManager()
@@ -96,11 +96,11 @@ public class QuestManager
 	private void InitQuestList()
 	{
 		m_QuestList = new QuestList ();
-		m_QuestList.m_Quests.Add (new Quest (QuestTargetID.BAKING_POINT, m_RequrieBakingPoint [0], m_RewardBakingPoint [0]));
-		m_QuestList.m_Quests.Add (new Quest (QuestTargetID.COOKIE_JAR, m_RequrieCookieJar [0], m_RewardCookieJar [0]));
+		m_QuestList.m_Quests.Add (new Quest (QuestTargetID.BAKING_POINT, m_RequireBakingPoint [0], m_RewardBakingPoint [0]));
+		m_QuestList.m_Quests.Add (new Quest (QuestTargetID.COOKIE_JAR, m_RequireCookieJar [0], m_RewardCookieJar [0]));
 		m_QuestList.m_Quests.Add (new Quest (QuestTargetID.WEEKLY_LOGIN, 7, 200));
-		m_QuestList.m_Quests.Add (new Quest (QuestTargetID.USE_HINT, m_RequrieUseHint [0], m_RewardUseHint [0]));
-		m_QuestList.m_Quests.Add (new Quest (QuestTargetID.DAILY_SPIN, m_RequrieDailySpin [0], m_RewardDailySpin [0]));
+		m_QuestList.m_Quests.Add (new Quest (QuestTargetID.USE_HINT, m_RequireUseHint [0], m_RewardUseHint [0]));
+		m_QuestList.m_Quests.Add (new Quest (QuestTargetID.DAILY_SPIN, m_RequireDailySpin [0], m_RewardDailySpin [0]));
 	}
 
 	void Save()
@@ -174,11 +174,11 @@ public class QuestManager
 	{
 		if (q.questID == QuestTargetID.BAKING_POINT) 
 		{
-			for (int i = 0; i < m_RequrieBakingPoint.Length - 1; ++i) 
+			for (int i = 0; i < m_RequireBakingPoint.Length - 1; ++i) 
 			{
-				if (q.require == m_RequrieBakingPoint [i]) 
+				if (q.require == m_RequireBakingPoint [i]) 
 				{
-					q.require = m_RequrieBakingPoint [i + 1];
+					q.require = m_RequireBakingPoint [i + 1];
 					q.prizeAmount = m_RewardBakingPoint [i + 1];
 					q.prizeCollected = false;
 					break;
@@ -188,11 +188,11 @@ public class QuestManager
 
 		if (q.questID == QuestTargetID.DAILY_SPIN) 
 		{
-			for (int i = 0; i < m_RequrieDailySpin.Length - 1; ++i) 
+			for (int i = 0; i < m_RequireDailySpin.Length - 1; ++i) 
 			{
-				if (q.require == m_RequrieDailySpin [i]) 
+				if (q.require == m_RequireDailySpin [i]) 
 				{
-					q.require = m_RequrieDailySpin [i + 1];
+					q.require = m_RequireDailySpin [i + 1];
 					q.prizeAmount = m_RewardDailySpin [i + 1];
 					q.prizeCollected = false;
 					break;
@@ -201,11 +201,11 @@ public class QuestManager
 		}
 		if (q.questID == QuestTargetID.COOKIE_JAR) 
 		{
-			for (int i = 0; i < m_RequrieCookieJar.Length - 1; ++i) 
+			for (int i = 0; i < m_RequireCookieJar.Length - 1; ++i) 
 			{
-				if (q.require == m_RequrieCookieJar[i]) 
+				if (q.require == m_RequireCookieJar[i]) 
 				{
-					q.require = m_RequrieCookieJar [i + 1];
+					q.require = m_RequireCookieJar [i + 1];
 					q.prizeAmount = m_RewardCookieJar [i + 1];
 					q.prizeCollected = false;
 					break;
@@ -214,11 +214,11 @@ public class QuestManager
 		}
 		if (q.questID == QuestTargetID.USE_HINT) 
 		{
-			for (int i = 0; i < m_RequrieUseHint.Length - 1; ++i) 
+			for (int i = 0; i < m_RequireUseHint.Length - 1; ++i) 
 			{
-				if (q.require == m_RequrieUseHint[i]) 
+				if (q.require == m_RequireUseHint[i]) 
 				{
-					q.require = m_RequrieUseHint [i + 1];
+					q.require = m_RequireUseHint [i + 1];
 					q.prizeAmount = m_RewardUseHint [i + 1];
 					q.prizeCollected = false;
 					break;

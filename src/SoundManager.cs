@@ -6,13 +6,13 @@ public class SoundManager : MonoBehaviour
     /// Set in Awake, so Instance is null until then, and a later SoundManager that wakes replaces
     /// it.
     /// </summary>
-    private static SoundManager m_sInstnace = null;
+    private static SoundManager m_sInstance = null;
 
     public static SoundManager Instance
     {
         get
         {
-            return m_sInstnace;
+            return m_sInstance;
         }
     }
 
@@ -75,7 +75,7 @@ public class SoundManager : MonoBehaviour
 
     private void Awake()
     {
-        m_sInstnace = this;
+        m_sInstance = this;
         // Kept across scene loads, so the MusicChange listener below keeps working after a scene
         // change.
         GameObject.DontDestroyOnLoad(this.gameObject);

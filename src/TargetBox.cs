@@ -46,10 +46,10 @@ public class TargetBox : MonoBehaviour {
 		// The smaller of the two fits is taken, so the grid fits both across and down.
 		float blockSize = width2 > height2 ? height2 : width2;				
 
-		float girdHeight = height * blockSize + (height - 1) * (1 - UIBoardGrid.GAP_SCALE) * blockSize;
+		float gridHeight = height * blockSize + (height - 1) * (1 - UIBoardGrid.GAP_SCALE) * blockSize;
 		float gridWidth = width * blockSize + (width - 1) * (1 - UIBoardGrid.GAP_SCALE) * blockSize;
 
-		float verticalMargin = (height1 - girdHeight) / 2;
+		float verticalMargin = (height1 - gridHeight) / 2;
 		float horizontalMargin = (width1 - gridWidth) / 2;
 
 		// Marks the cells any word uses. The empty rows and columns at its edges are counted below
@@ -231,7 +231,7 @@ public class TargetBox : MonoBehaviour {
     /// Sorts the caller's answer list in place. keyword gets its own row at the top, and the other
     /// words fill the columns from top to bottom.
     /// </summary>
-    public void InitTargetBox(List<string> answer, string keyword, string speicalKeyword, string complimentKeyword)
+    public void InitTargetBox(List<string> answer, string keyword, string specialKeyword, string complimentKeyword)
     {
 		m_LevelType = LevelType.NORMAL;
         float top = GameManager.Instance.m_AnchorTop.position.y;
@@ -360,8 +360,8 @@ public class TargetBox : MonoBehaviour {
                 }
             }
 
-            // A word equal to both speicalKeyword and complimentKeyword is marked only as special.
-            if (answer[i].Equals(speicalKeyword))
+            // A word equal to both specialKeyword and complimentKeyword is marked only as special.
+            if (answer[i].Equals(specialKeyword))
             {
                 tw.SetAsSpecialKeyword();
             }

@@ -12,12 +12,12 @@ public class TimeRefillUnit
     private string m_KeyTime;
     private string m_EventName;
     private int m_TimeForRefill = 43200;
-	private int m_MaxVlue = 1;
+	private int m_MaxValue = 1;
 
     public TimeRefillUnit(int refillTime, int maxValue, int defaultValue, string key, string eventToTrigger = null)
     {
         m_TimeForRefill = refillTime;
-	    m_MaxVlue = maxValue;
+	    m_MaxValue = maxValue;
         m_DefaultValue = defaultValue;
         m_KeyValue = key;
         m_KeyTime = "LastTimeAdd" + key;
@@ -45,7 +45,7 @@ public class TimeRefillUnit
 
     public void Consume()
     {
-        if (m_CurrentValue == m_MaxVlue)
+        if (m_CurrentValue == m_MaxValue)
         {
             UpdateLastTimeChanged();
         }
@@ -72,7 +72,7 @@ public class TimeRefillUnit
 		if (type == 3) 
 		{
 			string res = _defValue;
-			if (m_CurrentValue < m_MaxVlue)
+			if (m_CurrentValue < m_MaxValue)
 			{
 				int min = m_TimeToNextAdd / 60;
 				int sec = m_TimeToNextAdd % 60;
@@ -90,7 +90,7 @@ public class TimeRefillUnit
 		if (type == 2) 
 		{
 			string res = _defValue;
-			if (m_CurrentValue < m_MaxVlue) 
+			if (m_CurrentValue < m_MaxValue) 
 			{
 				int hour = m_TimeToNextAdd / 60;
 				int min = m_TimeToNextAdd % 60;
@@ -108,14 +108,14 @@ public class TimeRefillUnit
 
     public void Update()
     {                
-        if (m_CurrentValue < m_MaxVlue)
+        if (m_CurrentValue < m_MaxValue)
         {
             DateTime currentTime = DateTime.Now;
             TimeSpan delta = currentTime - m_LastTimeChange;
             double totalSecond = delta.TotalSeconds;
             if (totalSecond > m_TimeForRefill)
             {
-                while (m_CurrentValue < m_MaxVlue && totalSecond > m_TimeForRefill)
+                while (m_CurrentValue < m_MaxValue && totalSecond > m_TimeForRefill)
                 {
                     m_CurrentValue++;
                     totalSecond -= m_TimeForRefill;
@@ -124,7 +124,7 @@ public class TimeRefillUnit
                 }
             }
 
-            if (m_CurrentValue < m_MaxVlue)
+            if (m_CurrentValue < m_MaxValue)
             {
                 int nextAdd = m_TimeForRefill - (int)totalSecond;
 

@@ -36,7 +36,7 @@ public class UIQuestInfo : MonoBehaviour
 		m_ImageFrame.sprite = m_Sprite[id % 2];
 
         Quest quest = Singleton<PlayerProfile>.Instance.questManager.GetQuestByID(id);
-        m_DescriptionText.text = quest.GetDesciption();
+        m_DescriptionText.text = quest.GetDescription();
         m_ProgressionText.text = quest.collected + "/" + quest.require;
         // The bar spans 260 when full; 3 of 10 gives 78. require must be nonzero.
         m_ProgRect.sizeDelta = new Vector2((float)quest.collected / (float)quest.require * 260f, m_ProgRect.sizeDelta.y);

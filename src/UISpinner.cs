@@ -25,7 +25,7 @@ public class UISpinner : MonoBehaviour
     /// </summary>
     float delta = 0;
 
-    int m_CurretSlotImage = -1;
+    int m_CurrentSlotImage = -1;
 
     public Button m_ButtonSpin;
     public Button m_ButtonSpinAd;
@@ -155,17 +155,17 @@ public class UISpinner : MonoBehaviour
         m_ButtonStop.gameObject.SetActive(false);
 
         int freeSpin = PlayerProfile.Instance.GetFreeSpin();
-        int curretSpinState = 0;
+        int currentSpinState = 0;
         if (freeSpin > 0)
         {
-            curretSpinState = 1;
+            currentSpinState = 1;
         }
         else
         {
-            curretSpinState = 2;
+            currentSpinState = 2;
         }
 
-        if (curretSpinState == 1)
+        if (currentSpinState == 1)
         {
             ShowButton(m_ButtonSpin);
             m_ButtonSpinAd.gameObject.SetActive(false);

@@ -123,7 +123,7 @@ public class RuleTests
 		Quest saved = new QuestManager().GetQuestByID(3);
 		Assert.Equal(10, saved.require);
 		Assert.Equal(5, saved.collected);
-		Assert.Equal("Use hint 10 times.", saved.GetDesciption());
+		Assert.Equal("Use hint 10 times.", saved.GetDescription());
 	}
 
 	[Fact]
