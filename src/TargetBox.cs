@@ -37,20 +37,20 @@ public class TargetBox : MonoBehaviour {
 		float middle = GameManager.Instance.m_AnchorMid.position.y;
 		float left = -GameManager.Instance.m_HalfWidth + UIBoardGrid.UI_SCREEN_MARGIN;
 		float right = -left;
-		float width1 = right - left;
-		float height1 = top - middle;
+		float boxWidth = right - left;
+		float boxHeight = top - middle;
 
-		float width2 = width1 / (width * (UIBoardGrid.BLOCK_SIZE + (1 - UIBoardGrid.GAP_SCALE)) - (1 - UIBoardGrid.GAP_SCALE));
-		float height2 = height1 / (height * (UIBoardGrid.BLOCK_SIZE + (1 - UIBoardGrid.GAP_SCALE)) - (1 - UIBoardGrid.GAP_SCALE));
+		float blockSizeAcross = boxWidth / (width * (UIBoardGrid.BLOCK_SIZE + (1 - UIBoardGrid.GAP_SCALE)) - (1 - UIBoardGrid.GAP_SCALE));
+		float blockSizeDown = boxHeight / (height * (UIBoardGrid.BLOCK_SIZE + (1 - UIBoardGrid.GAP_SCALE)) - (1 - UIBoardGrid.GAP_SCALE));
 
 		// The smaller of the two fits is taken, so the grid fits both across and down.
-		float blockSize = width2 > height2 ? height2 : width2;				
+		float blockSize = blockSizeAcross > blockSizeDown ? blockSizeDown : blockSizeAcross;				
 
 		float gridHeight = height * blockSize + (height - 1) * (1 - UIBoardGrid.GAP_SCALE) * blockSize;
 		float gridWidth = width * blockSize + (width - 1) * (1 - UIBoardGrid.GAP_SCALE) * blockSize;
 
-		float verticalMargin = (height1 - gridHeight) / 2;
-		float horizontalMargin = (width1 - gridWidth) / 2;
+		float verticalMargin = (boxHeight - gridHeight) / 2;
+		float horizontalMargin = (boxWidth - gridWidth) / 2;
 
 		// Marks the cells any word uses. The empty rows and columns at its edges are counted below
 		// so the used part can be centred.
@@ -73,9 +73,9 @@ public class TargetBox : MonoBehaviour {
 			{
 				// Each cell number must parse as an integer below width * height, or this throws.
 				int lineNum = int.Parse(letters[k]);
-				int blockIndexX = lineNum / width;
-				int blockIndexY = lineNum % width;
-				ansMap[blockIndexX, blockIndexY] = 1;
+				int row = lineNum / width;
+				int column = lineNum % width;
+				ansMap[row, column] = 1;
 			}
 		}
 
@@ -182,8 +182,8 @@ public class TargetBox : MonoBehaviour {
 			for (int i = 0; i < letters.Length; i ++)
 			{
 				int lineNum = int.Parse(letters[i]);
-				int blockIndexX = lineNum / width;
-				int blockIndexY = lineNum % width;
+				int row = lineNum / width;
+				int column = lineNum % width;
 
 				int listIndex = -1;
 
@@ -217,8 +217,8 @@ public class TargetBox : MonoBehaviour {
 					lfObj.transform.SetParent(this.transform);
 					lfObj.transform.localScale = new Vector3(blockSize/2.1f, blockSize/2.1f, blockSize/2.1f);
 
-					lfObj.transform.position = new Vector3(left + horizontalMargin + totalMarginHorizontal + blockSize * UIBoardGrid.BLOCK_SIZE/2 + blockIndexY * blockSize * (UIBoardGrid.BLOCK_SIZE+1-UIBoardGrid.GAP_SCALE),
-						top - verticalMargin - totalMarginVertical - blockSize * UIBoardGrid.BLOCK_SIZE/2 - blockIndexX * blockSize * (UIBoardGrid.BLOCK_SIZE+1-UIBoardGrid.GAP_SCALE), 0);					
+					lfObj.transform.position = new Vector3(left + horizontalMargin + totalMarginHorizontal + blockSize * UIBoardGrid.BLOCK_SIZE/2 + column * blockSize * (UIBoardGrid.BLOCK_SIZE+1-UIBoardGrid.GAP_SCALE),
+						top - verticalMargin - totalMarginVertical - blockSize * UIBoardGrid.BLOCK_SIZE/2 - row * blockSize * (UIBoardGrid.BLOCK_SIZE+1-UIBoardGrid.GAP_SCALE), 0);					
 
 					tw.AddLetterCross(lf);
 					m_LettersIndex.Add(lineNum);
@@ -308,9 +308,9 @@ public class TargetBox : MonoBehaviour {
 
         // The 1.35 reserves one block for the keyword row and 0.35 of spacing before the word
         // rows.
-        float blockSize1 = height / (1.35f + rows + (1 - UIBoardGrid.GAP_SCALE) * rows - (1 - UIBoardGrid.GAP_SCALE));
-        float blockSize2 = (width) / (widthMax);
-        float blockSize = blockSize1 > blockSize2 ? blockSize2 : blockSize1;
+        float blockSizeDown = height / (1.35f + rows + (1 - UIBoardGrid.GAP_SCALE) * rows - (1 - UIBoardGrid.GAP_SCALE));
+        float blockSizeAcross = (width) / (widthMax);
+        float blockSize = blockSizeDown > blockSizeAcross ? blockSizeAcross : blockSizeDown;
         // Capped at 1.7 so that short lists don't get huge tiles. The height left over, adHeight,
         // is halved below to centre everything vertically.
         blockSize = blockSize > 1.7f ? 1.7f : blockSize;

@@ -173,22 +173,21 @@ public class TargetWord : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The local flag is true when some letter is still closed, despite its name; the word counts
-	/// as done only when every letter is open.
+	/// The word counts as done only when every letter is open.
 	/// </summary>
 	public void UpdateStatus()
 	{
-		bool allLettersOpened = false;
+		bool someLetterClosed = false;
 		for (int i = 0; i < m_Letters.Count; i++)
 		{
 			if (!m_Letters[i].opened)
 			{
-				allLettersOpened = true;
+				someLetterClosed = true;
 				break;
 			}
 		}
 
-		if (!allLettersOpened)
+		if (!someLetterClosed)
 		{
 			opened = true;
 			completed = true;

@@ -46,7 +46,7 @@ public class UIQuest : MonoBehaviour
         // The list is rebuilt only when the quest count changes. Otherwise the existing rows are
         // set up again in place.
         if (m_Quests.Count != questCount) {
-            ReleaseLevelButton();
+            ReleaseQuestRows();
             CreateFirstTime();
         }
 
@@ -55,7 +55,7 @@ public class UIQuest : MonoBehaviour
         }
     }
 
-    void ReleaseLevelButton() {
+    void ReleaseQuestRows() {
         for (int i = 0; i < m_Quests.Count; i++) {
             Destroy(m_Quests[i].gameObject);
         }
