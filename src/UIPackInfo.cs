@@ -33,8 +33,8 @@ public class UIPackInfo : MonoBehaviour
         // Stars are completed levels times stars per level. With 20 levels, 3 stars each and 5
         // completed, this shows "15/60".
         var totalStar = Singleton<GameConfig>.Instance.GetPackageInfo(id).totalLevels * Singleton<GameConfig>.Instance.GetLevelStarByPackageID(id);
-        var s = Singleton<PlayerProfile>.Instance.GetCompletedLevels(id) * Singleton<GameConfig>.Instance.GetLevelStarByPackageID(id);
-        m_TextProgression.text = s.ToString() + "/" + totalStar.ToString();
+        var star = Singleton<PlayerProfile>.Instance.GetCompletedLevels(id) * Singleton<GameConfig>.Instance.GetLevelStarByPackageID(id);
+        m_TextProgression.text = star.ToString() + "/" + totalStar.ToString();
 
         var unlock = true;
         // Every pack up to and including the current level's package is playable. Later packs are

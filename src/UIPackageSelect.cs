@@ -59,31 +59,31 @@ public class UIPackageSelect : MonoBehaviour
         int packIndex = 0;
 
         for(int i=0; i< Singleton<GameConfig>.Instance.GetGroupCount(); i++) {
-            var g = Instantiate(m_PackTopPrefab, Vector3.zero, Quaternion.identity);
-            g.transform.SetParent(m_Page1Content);
-            g.transform.localScale = Vector3.one;
-            var t = g.GetComponent<RectTransform>();
+            var header = Instantiate(m_PackTopPrefab, Vector3.zero, Quaternion.identity);
+            header.transform.SetParent(m_Page1Content);
+            header.transform.localScale = Vector3.one;
+            var headerRect = header.GetComponent<RectTransform>();
             // Each chapter header sits an extra 100 below the previous row. totalHeight counts
             // that gap.
-            t.anchoredPosition = rect.anchoredPosition - new Vector2(0, rect.sizeDelta.y + 100);
-            rect = t;
-            g.transform.Find("TextName").GetComponent<Text>().text = "Chapter " + (i+1);
+            headerRect.anchoredPosition = rect.anchoredPosition - new Vector2(0, rect.sizeDelta.y + 100);
+            rect = headerRect;
+            header.transform.Find("TextName").GetComponent<Text>().text = "Chapter " + (i+1);
 
-            totalHeight += t.sizeDelta.y + 100;
-            m_RectList.Add(t);
+            totalHeight += headerRect.sizeDelta.y + 100;
+            m_RectList.Add(headerRect);
 
-            var pt = Singleton<GameConfig>.Instance.GetGroupInfo(i);
-            for (int j=0; j< pt.totalPackage; j ++) {
+            var group = Singleton<GameConfig>.Instance.GetGroupInfo(i);
+            for (int j=0; j< group.totalPackage; j ++) {
                 var go = Instantiate(m_PackInfoPrefab, Vector3.zero, Quaternion.identity);
                 go.transform.SetParent(m_Page1Content);
                 go.transform.localScale = Vector3.one;
-                var z = go.GetComponent<RectTransform>();
-                z.anchoredPosition = rect.anchoredPosition - new Vector2(0, rect.sizeDelta.y);
-                rect = z;
+                var packRect = go.GetComponent<RectTransform>();
+                packRect.anchoredPosition = rect.anchoredPosition - new Vector2(0, rect.sizeDelta.y);
+                rect = packRect;
                 // The last pack of a chapter uses frame sprite 2; the others alternate between 0
                 // and 1.
                 go.GetComponent<UIPackInfo>().SetData(packIndex,
-                  Singleton<GameConfig>.Instance.GetPackageInfo(packIndex), j == pt.totalPackage - 1 ? 2 : j % 2);
+                  Singleton<GameConfig>.Instance.GetPackageInfo(packIndex), j == group.totalPackage - 1 ? 2 : j % 2);
 
                 // Copied so each button's closure keeps its own index. Capturing packIndex would
                 // give every button the final count.
@@ -97,8 +97,8 @@ public class UIPackageSelect : MonoBehaviour
                 m_FreePacks.Add(go.GetComponent<UIPackInfo>());
                 packIndex++;
 
-                totalHeight += z.sizeDelta.y;
-                m_RectList.Add(z);
+                totalHeight += packRect.sizeDelta.y;
+                m_RectList.Add(packRect);
             }
         }
 

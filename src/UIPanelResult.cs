@@ -134,22 +134,22 @@ public class UIPanelResult : MonoBehaviour
     public void RunText() {
         int level = Singleton<GameManager>.Instance.m_Level;
         int pack = Singleton<GameManager>.Instance.m_Pack;
-        // Read before AddStar below, so op is the old star total and np the new one.
-        float op = Singleton<PlayerProfile>.Instance.GetStar();
+        // Read before AddStar below.
+        float oldStar = Singleton<PlayerProfile>.Instance.GetStar();
 
-        float percent_op, percent_np;
+        float oldPercent, newPercent;
         // For a newly cleared level the before-percentage subtracts one level. With 20 levels and
         // 5 completed, it goes from 20% to 25%.
         if (Singleton<GameManager>.Instance.newLevel) {
-          percent_op = 100f * (Singleton<PlayerProfile>.Instance.GetCompletedLevels(pack) - 1) /
+          oldPercent = 100f * (Singleton<PlayerProfile>.Instance.GetCompletedLevels(pack) - 1) /
               Singleton<GameConfig>.Instance.GetPackageInfo(pack).totalLevels;
-          percent_np = 100f * Singleton<PlayerProfile>.Instance.GetCompletedLevels(pack) /
+          newPercent = 100f * Singleton<PlayerProfile>.Instance.GetCompletedLevels(pack) /
               Singleton<GameConfig>.Instance.GetPackageInfo(pack).totalLevels;
         }
         else {
-          percent_op = 100f * Singleton<PlayerProfile>.Instance.GetCompletedLevels(pack) /
+          oldPercent = 100f * Singleton<PlayerProfile>.Instance.GetCompletedLevels(pack) /
               Singleton<GameConfig>.Instance.GetPackageInfo(pack).totalLevels;
-          percent_np = percent_op;
+          newPercent = oldPercent;
         }
 
         if (Singleton<GameManager>.Instance.newLevel) {
@@ -172,14 +172,14 @@ public class UIPanelResult : MonoBehaviour
             m_NextButton.transform.Find("TextCoin").gameObject.SetActive(false);
         }
 
-        m_ScoreText.text = ((int)op).ToString();
+        m_ScoreText.text = ((int)oldStar).ToString();
         m_ScoreText.gameObject.SetActive(true);
         m_TotalText.gameObject.SetActive(true);
         m_CheerText.gameObject.SetActive(true);
 
         // The rounded integer is formatted with one decimal, so 25 shows as "25.0". The count-up
         // in coRunText writes it without decimals.
-        m_PercentageText.text = Mathf.RoundToInt(percent_op).ToString("F1") + "% pack completed!";
+        m_PercentageText.text = Mathf.RoundToInt(oldPercent).ToString("F1") + "% pack completed!";
 
         m_PercentageText.gameObject.SetActive(true);
 
@@ -187,8 +187,8 @@ public class UIPanelResult : MonoBehaviour
         if (Singleton<GameManager>.Instance.newLevel)
         {
           Singleton<PlayerProfile>.Instance.AddStar(Singleton<GameConfig>.Instance.GetLevelStarByPackageID(pack));
-          float np = Singleton<PlayerProfile>.Instance.GetStar();
-          StartCoroutine(coRunText(op, np, percent_op, percent_np));
+          float newStar = Singleton<PlayerProfile>.Instance.GetStar();
+          StartCoroutine(coRunText(oldStar, newStar, oldPercent, newPercent));
         }
         else {
           LeanTween.scale(m_NextButton, new Vector3(1, 1, 1), 0.2f).setEase(LeanTweenType.easeOutBack);
@@ -196,11 +196,11 @@ public class UIPanelResult : MonoBehaviour
     }
 
     /// <summary>
-    /// The percentage counts up over 0.4s while the score pulses to 1.2x, counts from op to np,
-    /// then shrinks back. Next appears after one second.
+    /// The percentage counts up over 0.4s while the score pulses to 1.2x, counts from oldStar to
+    /// newStar, then shrinks back. Next appears after one second.
     /// </summary>
-    IEnumerator coRunText(float op, float np, float old_percent, float new_percent) {
-        LeanTween.value(gameObject, old_percent, new_percent, 0.4f).setEase(LeanTweenType.easeInQuad).setOnUpdate(
+    IEnumerator coRunText(float oldStar, float newStar, float oldPercent, float newPercent) {
+        LeanTween.value(gameObject, oldPercent, newPercent, 0.4f).setEase(LeanTweenType.easeInQuad).setOnUpdate(
           (float v)=> {
               m_PercentageText.text = Mathf.RoundToInt(v).ToString() + "% pack completed!";
           }
@@ -209,7 +209,7 @@ public class UIPanelResult : MonoBehaviour
         
         LeanTween.scale(m_ScoreText.gameObject, new Vector3(1.2f, 1.2f, 1.2f), 0.2f).setEase(LeanTweenType.easeInQuad).setOnComplete(
             () => {
-                LeanTween.value(gameObject, op, np, 0.4f).setEase(LeanTweenType.easeInQuad)
+                LeanTween.value(gameObject, oldStar, newStar, 0.4f).setEase(LeanTweenType.easeInQuad)
                   .setOnUpdate(
                   (float value) => {
                       m_ScoreText.text = Mathf.RoundToInt(value).ToString();

@@ -29,13 +29,13 @@ public class UIQuest : MonoBehaviour
         RectTransform rect = m_TopTransforms;
 
         for (int i = 0; i < questCount; i++) {
-            var g = Instantiate(m_QuestInfoPrefab, Vector3.zero, Quaternion.identity);
-            g.transform.SetParent(m_PageTransforms);
-            g.transform.localScale = new Vector3(1, 1, 1);
-            var t = g.GetComponent<RectTransform>();
-            t.anchoredPosition = rect.anchoredPosition - new Vector2(0, rect.sizeDelta.y);
-            rect = t;
-            m_Quests.Add(g.GetComponent<UIQuestInfo>());
+            var row = Instantiate(m_QuestInfoPrefab, Vector3.zero, Quaternion.identity);
+            row.transform.SetParent(m_PageTransforms);
+            row.transform.localScale = new Vector3(1, 1, 1);
+            var rowRect = row.GetComponent<RectTransform>();
+            rowRect.anchoredPosition = rect.anchoredPosition - new Vector2(0, rect.sizeDelta.y);
+            rect = rowRect;
+            m_Quests.Add(row.GetComponent<UIQuestInfo>());
         }
 
         m_BotTransforms.anchoredPosition = rect.anchoredPosition - new Vector2(0, rect.sizeDelta.y);
