@@ -70,7 +70,7 @@ public class GameManager : Singleton<GameManager>{
         m_HalfHeight = Camera.main.orthographicSize;
         // Half the visible world width follows the screen aspect, e.g. orthographic size 9.6 on a
         // 1080x1920 screen gives 9.6 * 0.5625 = 5.4.
-        m_HalfWidth = m_HalfHeight * ((float)Screen.width / (float)Screen.height);
+        m_HalfWidth = m_HalfHeight * ((float)Screen.width / Screen.height);
 
         m_Dict.Load();
 

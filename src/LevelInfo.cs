@@ -55,8 +55,7 @@ public class LevelInfoCross
         var textFile = (TextAsset)Resources.Load("level/cross/" + pack + "-" + level, typeof(TextAsset));
         if (textFile != null)
         {
-            var info = LevelInfoCross.LoadFromJson(textFile.text);
-            return info;
+            return LevelInfoCross.LoadFromJson(textFile.text);
         }
         return null;
     }
@@ -106,8 +105,7 @@ public class LevelInfo
         var textFile = (TextAsset)Resources.Load("level/" + pack + "-" + level, typeof(TextAsset));
         if (textFile != null)
         {
-            var info = LevelInfo.LoadFromJson(textFile.text);
-            return info;
+            return LevelInfo.LoadFromJson(textFile.text);
         }
         return null;
     }

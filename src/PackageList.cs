@@ -44,8 +44,7 @@ public class PackageList
         var textFile = (TextAsset)Resources.Load("pack_info", typeof(TextAsset));
         if (textFile != null)
         {
-            var info = PackageList.LoadFromJson(textFile.text);
-            return info;
+            return PackageList.LoadFromJson(textFile.text);
         }
         return null;
     }

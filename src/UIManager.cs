@@ -216,8 +216,7 @@ public class UIManager : Singleton<UIManager>
         // Starts at y 260, which is where UINotificaiton.Show begins its slide.
         rect.anchoredPosition = new Vector2(0, 260);
 
-        var unc = go.GetComponent<UINotificaiton>();
-        unc.Show(v);
+        go.GetComponent<UINotificaiton>().Show(v);
     }
 
     public void OnBackPackageSelect()
@@ -398,7 +397,6 @@ public class UIManager : Singleton<UIManager>
         // same plane as the target.
         var targetPos = m_CoinBar.transform.Find("ImageCoin").position;
         position.z = targetPos.z;
-        var dir = targetPos - position;
         Vector3[] path = new Vector3[5] {
             position,
             position,

@@ -36,7 +36,6 @@ public class UIPackInfo : MonoBehaviour
         var star = Singleton<PlayerProfile>.Instance.GetCompletedLevels(id) * Singleton<GameConfig>.Instance.GetLevelStarByPackageID(id);
         m_TextProgression.text = star.ToString() + "/" + totalStar.ToString();
 
-        var unlock = true;
         // Every pack up to and including the current level's package is playable. Later packs are
         // disabled and dimmed to 0.7 alpha.
         if (id <= Singleton<GameManager>.Instance.GetCurrentLevelInfo().package)

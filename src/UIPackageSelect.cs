@@ -22,8 +22,7 @@ public class UIPackageSelect : MonoBehaviour
         CreateFirstTime();
         // Visible height in a 1080-wide layout. Screens taller than 1.8:1 scale it up; a 1080x2400
         // screen gives 2400. Anything else uses 1920.
-        var s = (float)Screen.height / (float)Screen.width;
-        if (s > 1.8f) {
+        if ((float)Screen.height / Screen.width > 1.8f) {
             viewHeight = 1080f * Screen.height / Screen.width;
         } else {
             viewHeight = 1920;

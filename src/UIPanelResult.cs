@@ -64,8 +64,6 @@ public class UIPanelResult : MonoBehaviour
         sessionWinCount++;
         Singleton<PlayerProfile>.Instance.AddWinCount(1);
 
-        int pack = Singleton<GameManager>.Instance.m_Pack;
-
         int currentStar = Singleton<PlayerProfile>.Instance.GetStar();
         m_ScoreText.text = currentStar.ToString();
 

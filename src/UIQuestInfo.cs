@@ -39,7 +39,7 @@ public class UIQuestInfo : MonoBehaviour
         m_DescriptionText.text = quest.GetDescription();
         m_ProgressionText.text = quest.collected + "/" + quest.require;
         // The bar spans 260 when full; 3 of 10 gives 78. require must be nonzero.
-        m_ProgRect.sizeDelta = new Vector2((float)quest.collected / (float)quest.require * 260f, m_ProgRect.sizeDelta.y);
+        m_ProgRect.sizeDelta = new Vector2((float)quest.collected / quest.require * 260f, m_ProgRect.sizeDelta.y);
         m_PrizeText.text = quest.prizeAmount.ToString();
         m_Prize = quest.prizeAmount;
 

@@ -213,7 +213,7 @@ public class UISpinner : MonoBehaviour
         LightOn();
 
         // Close stays locked until the result is shown, when ShowButton re-enables it.
-        m_ButtonClose.GetComponent<Button>().interactable = false;
+        m_ButtonClose.interactable = false;
 
         int target = -1;
 
@@ -224,7 +224,7 @@ public class UISpinner : MonoBehaviour
             float random = UnityEngine.Random.Range(0, 100);
 
             float count = 0;
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < m_Percentage.Length; i++)
             {
                 count += m_Percentage[i];
                 if (random <= count)
@@ -295,7 +295,7 @@ public class UISpinner : MonoBehaviour
             
             r.localRotation = Quaternion.Euler(angle);
 
-            yield return Yielders.EndOfFrame; ;
+            yield return Yielders.EndOfFrame;
         }
 
         LightOff();
