@@ -6,7 +6,7 @@ using UnityEngine.Purchasing;
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on, related cases together.
+/// The rules the game rests on, related cases together.
 /// </summary>
 public class RuleTests
 {

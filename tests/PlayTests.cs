@@ -6,9 +6,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job, played through the example host.
+/// What the player does in each part of the game, played through the example host.
 /// </summary>
-public class JobTests
+public class PlayTests
 {
 	[Fact]
 	public void StartShowsTheMainMenuAndSchedulesReminders()
