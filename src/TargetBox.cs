@@ -68,13 +68,13 @@ public class TargetBox : MonoBehaviour {
 
 		for (int j = 0; j < answers.Length; j ++)
 		{
-			string[] letters = answers[j].Split(',');
-			for (int k = 0; k < letters.Length; k ++)
+			string[] cells = answers[j].Split(',');
+			for (int k = 0; k < cells.Length; k ++)
 			{
 				// Each cell number must parse as an integer below width * height, or this throws.
-				int lineNum = int.Parse(letters[k]);
-				int row = lineNum / width;
-				int column = lineNum % width;
+				int cell = int.Parse(cells[k]);
+				int row = cell / width;
+				int column = cell % width;
 				ansMap[row, column] = 1;
 			}
 		}
@@ -177,13 +177,13 @@ public class TargetBox : MonoBehaviour {
 			tw.InitTargetWordCross(words[k].ToLower());
 			m_TargetWords.Add(tw);
 
-			string[] letters = answers[k].Split(',');
+			string[] cells = answers[k].Split(',');
 
-			for (int i = 0; i < letters.Length; i ++)
+			for (int i = 0; i < cells.Length; i ++)
 			{
-				int lineNum = int.Parse(letters[i]);
-				int row = lineNum / width;
-				int column = lineNum % width;
+				int cell = int.Parse(cells[i]);
+				int row = cell / width;
+				int column = cell % width;
 
 				int listIndex = -1;
 
@@ -191,7 +191,7 @@ public class TargetBox : MonoBehaviour {
 				// are kept parallel, so index j names the cell of letter j.
 				for (int j = 0; j < m_LettersIndex.Count; j ++)
 				{					
-					if (m_LettersIndex[j] == lineNum)
+					if (m_LettersIndex[j] == cell)
 					{
 						listIndex = j;
 						break;
@@ -221,7 +221,7 @@ public class TargetBox : MonoBehaviour {
 						top - verticalMargin - totalMarginVertical - blockSize * UIBoardGrid.BLOCK_SIZE/2 - row * blockSize * (UIBoardGrid.BLOCK_SIZE+1-UIBoardGrid.GAP_SCALE), 0);					
 
 					tw.AddLetterCross(lf);
-					m_LettersIndex.Add(lineNum);
+					m_LettersIndex.Add(cell);
 				}
 			}
 		}
