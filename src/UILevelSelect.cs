@@ -26,12 +26,12 @@ public class UILevelSelect : MonoBehaviour
 		int completed = Singleton<PlayerProfile>.Instance.GetCompletedLevels(pack);
 		for (int i = 0; i < Singleton<GameConfig>.Instance.GetPackageInfo(pack).totalLevels; i++)
 		{
-			var g = Instantiate(m_LevelButtonPrefab, Vector3.zero, Quaternion.identity);
-			g.transform.SetParent(m_Content);
-			g.transform.localScale = Vector3.one;
-			g.transform.Find("Text").GetComponent<Text>().text = (i + 1).ToString();
+			var levelObject = Instantiate(m_LevelButtonPrefab, Vector3.zero, Quaternion.identity);
+			levelObject.transform.SetParent(m_Content);
+			levelObject.transform.localScale = Vector3.one;
+			levelObject.transform.Find("Text").GetComponent<Text>().text = (i + 1).ToString();
 
-			var button = g.GetComponent<Button>();
+			var button = levelObject.GetComponent<Button>();
 			button.interactable = i <= completed;
 			// Copied so each button's closure keeps its own level.
 			int level = i;
@@ -39,7 +39,7 @@ public class UILevelSelect : MonoBehaviour
 			{
 				OnLevelSelect(pack, level);
 			});
-			m_Buttons.Add(g);
+			m_Buttons.Add(levelObject);
 		}
 	}
 
