@@ -38,11 +38,11 @@ public class GameConfig : Singleton<GameConfig>
 	/// </summary>
 	public int GetLevelStarByPackageID(int pack)
 	{
-		int firstPack = 0;
+		int nextChapterFirstPack = 0;
 		for (int i = 0; i < m_PackageList.m_Groups.Count; i++)
 		{
-			firstPack += m_PackageList.m_Groups[i].totalPackage;
-			if (pack < firstPack)
+			nextChapterFirstPack += m_PackageList.m_Groups[i].totalPackage;
+			if (pack < nextChapterFirstPack)
 			{
 				return i + 1;
 			}

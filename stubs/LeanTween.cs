@@ -67,7 +67,7 @@ public class LTDescr
 }
 
 /// <summary>
-/// A path through points; the game builds one and tweens along it itself.
+/// A path through points; the game builds one and uses it no further.
 /// </summary>
 public class LTSpline
 {

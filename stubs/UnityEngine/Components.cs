@@ -96,17 +96,17 @@ namespace UnityEngine
 
 	public class LineRenderer : Component
 	{
-		public Vector3[] points = new Vector3[0];
+		Vector3[] m_Points = new Vector3[0];
 
 		public int positionCount
 		{
-			get { return points.Length; }
-			set { System.Array.Resize(ref points, value); }
+			get { return m_Points.Length; }
+			set { System.Array.Resize(ref m_Points, value); }
 		}
 
 		public void SetPosition(int index, Vector3 position)
 		{
-			points[index] = position;
+			m_Points[index] = position;
 		}
 	}
 

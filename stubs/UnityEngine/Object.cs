@@ -301,9 +301,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Keeps the world position, rotation and scale unless told otherwise, as Unity does.
+		/// Keeps the world position, rotation and scale, as Unity does.
 		/// </summary>
-		public void SetParent(Transform newParent, bool worldPositionStays = true)
+		public void SetParent(Transform newParent)
 		{
 			bool wasActive = gameObject.activeInHierarchy;
 			Vector3 pos = position;
@@ -318,12 +318,9 @@ namespace UnityEngine
 			{
 				newParent.m_Children.Add(this);
 			}
-			if (worldPositionStays)
-			{
-				position = pos;
-				rotation = rot;
-				localScale = newParent == null ? scale : Divide(scale, newParent.lossyScale);
-			}
+			position = pos;
+			rotation = rot;
+			localScale = newParent == null ? scale : Divide(scale, newParent.lossyScale);
 			if (wasActive != gameObject.activeInHierarchy)
 			{
 				Engine.OnActiveChanged(gameObject, !wasActive);
